@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Text.RegularExpressions;
 using QuaneniaSoftware.ComponentModel;
@@ -84,6 +85,49 @@ namespace QuaneniaSoftware.SyntaxEditor {
 				lookBehindRegex = new Regex(@"\G(?<=" + ExpandMacros(lookBehindPattern, macros) + ")", options);
 			if (lookAheadPattern != null)
 				lookAheadRegex = new Regex(@"\G(?:" + ExpandMacros(lookAheadPattern, macros) + ")", options);
+		}
+
+		/// <summary>
+		/// Returns the length of the group's longest match at an offset, or 0 when it does not match there.
+		/// </summary>
+		/// <param name="text">The text being lexed.</param>
+		/// <param name="offset">The offset where the match must start.</param>
+		/// <param name="language">The language whose word characters bound explicit patterns.</param>
+		/// <param name="matchedPattern">The pattern that matched, or <see langword="null" />.</param>
+		internal int Match(string text, int offset, SyntaxLanguage language, out LexicalPattern matchedPattern) {
+			matchedPattern = null;
+			if ((lookBehindRegex != null) && (!lookBehindRegex.IsMatch(text, offset)))
+				return 0;
+
+			int matchLength = 0;
+			foreach (LexicalPattern pattern in patterns) {
+				int length = 0;
+				if (patternType == LexicalPatternType.Regex)
+					length = pattern.Regex.Match(text, offset).Length;
+				else if (MatchesExplicit(text, offset, pattern.Pattern, language))
+					length = pattern.Pattern.Length;
+
+				// An empty match never counts, and the look-ahead pattern must match just after the token
+				if ((length > matchLength) && ((lookAheadRegex == null) || (lookAheadRegex.IsMatch(text, offset + length)))) {
+					matchLength    = length;
+					matchedPattern = pattern;
+				}
+			}
+			return matchLength;
+		}
+
+		/// <summary>
+		/// Returns whether an explicit pattern is at an offset, not joined to a word character before or after it.
+		/// </summary>
+		private bool MatchesExplicit(string text, int offset, string pattern, SyntaxLanguage language) {
+			int end = offset + pattern.Length;
+			if ((pattern.Length == 0) || (end > text.Length))
+				return false;
+			if (String.Compare(text, offset, pattern, 0, pattern.Length, (caseSensitivity == CaseSensitivity.Sensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase)) != 0)
+				return false;
+			if ((offset > 0) && language.IsWordCharacter(pattern[0]) && language.IsWordCharacter(text[offset - 1]))
+				return false;
+			return !((end < text.Length) && language.IsWordCharacter(pattern[pattern.Length - 1]) && language.IsWordCharacter(text[end]));
 		}
 
 		private static string ExpandMacros(string pattern, LexicalMacroCollection macros) {

@@ -22,6 +22,7 @@ namespace QuaneniaSoftware.SyntaxEditor {
 		private LexicalStateCollection            lexicalStates;
 		private SyntaxLanguagePropertyCollection  properties;
 		private bool                              secure;
+		private SemanticParser                    semanticParser = new SemanticParser();
 		private Type                              tokenIDType;
 		private TriggerCollection                 triggers;
 		private CharClass                         wordContainsAdditionalCharacters;
@@ -177,6 +178,16 @@ namespace QuaneniaSoftware.SyntaxEditor {
 		}
 
 		/// <summary>
+		/// Returns whether a character belongs to words: letters, digits and '_', plus
+		/// <see cref="WordContainsAdditionalCharacters" />, less <see cref="WordStandaloneCharacters" />.
+		/// </summary>
+		internal bool IsWordCharacter(char ch) {
+			if ((wordStandaloneCharacters != null) && (wordStandaloneCharacters.Contains(ch)))
+				return false;
+			return (char.IsLetterOrDigit(ch) || (ch == '_') || ((wordContainsAdditionalCharacters != null) && (wordContainsAdditionalCharacters.Contains(ch))));
+		}
+
+		/// <summary>
 		/// Returns whether <see cref="WordContainsAdditionalCharacters" /> should be persisted.
 		/// </summary>
 		public bool ShouldSerializeWordContainsAdditionalCharacters() {
@@ -303,6 +314,18 @@ namespace QuaneniaSoftware.SyntaxEditor {
 		public bool Secure {
 			get {
 				return secure;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the parser that finds the outlining regions of the language's tokens.
+		/// </summary>
+		public SemanticParser SemanticParser {
+			get {
+				return semanticParser;
+			}
+			set {
+				semanticParser = value;
 			}
 		}
 
