@@ -3,6 +3,7 @@ namespace QuaneniaSoftware.CodeHighlighter
 	using System;
 	using System.ComponentModel;
 	using System.Drawing;
+	using System.IO;
 	using System.Runtime.Remoting;
 	using QuaneniaSoftware.SyntaxEditor;
 	using System.Web;
@@ -25,6 +26,11 @@ namespace QuaneniaSoftware.CodeHighlighter
 		private string _output;
 		private bool _outliningEnabled;
 		private EventHandler _postRender;
+
+		/// <summary>
+		/// The key in the request's Context.Items that records that the page script has been written.
+		/// </summary>
+		private const string OutliningScriptKey			= "QuaneniaSoftware.CodeHighlighter/OutliningScript";
 
 		/// <summary>
 		/// Initializes a new instance of the CodeHighlighter class.
@@ -340,11 +346,28 @@ namespace QuaneniaSoftware.CodeHighlighter
 			updateOutput();
 
 			if (_output != null)
+			{
+				writeOutliningScript(writer);
 				writer.Write(_output);
+			}
 
 			// Handlers run after the HTML is written, so changing Output in PostRender does not
 			// change what this render sent.
 			OnPostRender(EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Writes the page script that outlining needs, once per request, when outlining is on.
+		/// </summary>
+		/// <param name="writer">The HtmlTextWriter object that receives the server control content.</param>
+		private void writeOutliningScript(HtmlTextWriter writer)
+		{
+			if ((!getOutliningEnabled()) || (Context.Items[OutliningScriptKey] != null))
+				return;
+			Context.Items[OutliningScriptKey]				= true;
+
+			using (StreamReader reader = new StreamReader(typeof(CodeHighlighter).Assembly.GetManifestResourceStream("QuaneniaSoftware.CodeHighlighter.CodeHighlighter.js")))
+				writer.Write("<script type=\"text/javascript\">\r\n" + reader.ReadToEnd() + "</script>\r\n");
 		}
 
 		/// <summary>

@@ -157,9 +157,9 @@ namespace QuaneniaSoftware.CodeHighlighter
 				lineNumber									= currentLineIndex.ToString();
 
 			// With outlining on, the separating space is left out.
-			sb.Append(String.Format("<span class=\"{0}\">{1}</span>{2}", _lineNumberMarginStyle.ToCssString(Color.Empty), lineNumber, (_outliningEnabled ? String.Empty : " ")));
+			sb.Append(String.Format("<span style=\"{0}\">{1}</span>{2}", _lineNumberMarginStyle.ToCssString(Color.Empty), lineNumber, (_outliningEnabled ? String.Empty : " ")));
 			if (lastHighlightingStyle != null)
-				sb.Append(String.Format("<span class=\"{0}\">", lastHighlightingStyle.ToCssString(lastToken.Language.BackColor)));
+				sb.Append(String.Format("<span style=\"{0}\">", lastHighlightingStyle.ToCssString(lastToken.Language.BackColor)));
 		}
 
 		/// <summary>
@@ -218,8 +218,7 @@ namespace QuaneniaSoftware.CodeHighlighter
 
 			// Render code
 			HighlightingStyle lastHighlightingStyle			= null;
-			// The last token is skipped by this loop and never rendered.
-			for (int i = 0; i < _document.Tokens.Count - 1; i++)
+			for (int i = 0; i < _document.Tokens.Count; i++)
 			{
 				Token token									= _document.Tokens[i];
 				if ((_outliningEnabled) && (node != null) && (node.StartOffset == token.StartOffset))
@@ -236,9 +235,9 @@ namespace QuaneniaSoftware.CodeHighlighter
 					string outliningNodeKey					= String.Format("olN{0}S{1}E{2}", uniqueID, part.StartOffset, part.EndOffset);
 					// Each region is written as two sibling spans: a collapsed one, hidden while
 					// expanded, and an expanded one with the id suffix "e", hidden while
-					// collapsed. Both are closed together by "</span></span>" below.
+					// collapsed. The expanded one is closed by one "</span>" below.
 					sb.Append(String.Format("<span id=\"{0}\"{1}><script>__QuaneniaCodeHighlighter_outliningInvisible({2});</script><span class=\"cHlOlSrc\">", outliningNodeKey, (part.Expanded ? " style=\"display:none;\"" : String.Empty), part.GetLevel()));
-					sb.Append(String.Format("</span><span id=\"{0}e\"{1}>", outliningNodeKey, (part.Expanded ? String.Empty : " style=\"display:none;\"")));
+					sb.Append(String.Format("</span></span><span id=\"{0}e\"{1}>", outliningNodeKey, (part.Expanded ? String.Empty : " style=\"display:none;\"")));
 				}
 
 				// Append highlighting style span open tag
@@ -249,7 +248,7 @@ namespace QuaneniaSoftware.CodeHighlighter
 						sb.Append("</span>");
 					
 					lastHighlightingStyle					= thisHighlightingStyle;
-					sb.Append(String.Format("<span class=\"{0}\">", lastHighlightingStyle.ToCssString(token.Language.BackColor)));
+					sb.Append(String.Format("<span style=\"{0}\">", lastHighlightingStyle.ToCssString(token.Language.BackColor)));
 				}
 
 				// Read each character of this token
@@ -300,7 +299,7 @@ namespace QuaneniaSoftware.CodeHighlighter
 
 					do
 					{
-						sb.Append("</span></span>");
+						sb.Append("</span>");
 						part								= part.ParentNode;
 					}
 					while (part.EndOffset == token.EndOffset);
