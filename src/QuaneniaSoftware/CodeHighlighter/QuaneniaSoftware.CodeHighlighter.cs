@@ -153,9 +153,9 @@ namespace QuaneniaSoftware.CodeHighlighter
 			// share one cache entry.
 			string cacheKey								= "Infragistics.Web/" + langConfig.DefinitionPath;
 
-			// The application cache is only consulted when SpacesInTabs is above zero; with zero
-			// the language is loaded again on each request.
-			if (config.SpacesInTabs > 0)
+			// The application cache is only consulted when CacheLanguageTimeout is above zero; with
+			// zero the language is loaded again on each request.
+			if (config.CacheLanguageTimeout > 0)
 			{
 				if (HttpContext.Current.Cache[cacheKey] != null)
 					return (SyntaxLanguage)HttpContext.Current.Cache[cacheKey];
@@ -181,7 +181,7 @@ namespace QuaneniaSoftware.CodeHighlighter
 				HttpContext.Current.Items[cacheKey]		= language;
 			}
 
-			if ((config.SpacesInTabs > 0) && (HttpContext.Current.Cache[cacheKey] == null))
+			if ((config.CacheLanguageTimeout > 0) && (HttpContext.Current.Cache[cacheKey] == null))
 			{
 				// Cache the language if it is not cached yet
 				if (HttpContext.Current.Items[cacheKey] != null)
@@ -344,16 +344,13 @@ namespace QuaneniaSoftware.CodeHighlighter
 			// Output is rebuilt on every render, so any value assigned to Output before rendering
 			// is overwritten.
 			updateOutput();
+			OnPostRender(EventArgs.Empty);
 
 			if (_output != null)
 			{
 				writeOutliningScript(writer);
 				writer.Write(_output);
 			}
-
-			// Handlers run after the HTML is written, so changing Output in PostRender does not
-			// change what this render sent.
-			OnPostRender(EventArgs.Empty);
 		}
 
 		/// <summary>

@@ -13,7 +13,8 @@ namespace QuaneniaSoftware.CodeHighlighter
 	{
 		/// <summary>
 		/// Minutes; being a byte it caps at 255, and Convert.ToByte in the handler throws for
-		/// larger values.
+		/// larger values. Also used by GetLanguage as a switch: zero disables the application cache
+		/// of languages.
 		/// </summary>
 		private byte _cacheLanguageTimeout						= 3;
 		private Hashtable _languageConfigs						= new Hashtable();
@@ -22,9 +23,6 @@ namespace QuaneniaSoftware.CodeHighlighter
 		private bool _lineNumberMarginVisible					= false;
 		private bool _outliningEnabled							= false;
 		private string _outliningImagesPath						= null;
-		/// <summary>
-		/// Also used by GetLanguage as a switch: zero disables the application cache of languages.
-		/// </summary>
 		private byte _spacesInTabs								= 4;
 
 		/// <summary>
