@@ -6,7 +6,6 @@ public class LexerTests {
 	internal static Document Lex(SyntaxLanguage language, string code) {
 		Document document = new Document();
 		document.ApplyLanguage(language);
-		document.Outlining.Mode = OutliningMode.Automatic;
 		document.Text = code;
 		document.Tokens.Update();
 		return document;

@@ -1,16 +1,26 @@
 using System.Collections.Generic;
+using QuaneniaSoftware.CodeHighlighter;
 using QuaneniaSoftware.SyntaxEditor;
 using Xunit;
 
 /// <summary>
-/// A semantic parser that starts a region at each '{' and ends it at '}'.
+/// A semantic parser that keeps the document from BeginParse and starts a region at each '{' token and ends it at '}'.
 /// </summary>
 public class BraceSemanticParser : SemanticParser {
+	public Document Document;
+	public int TokensAsked;
+
+	public override void BeginParse(Document document) {
+		Document = document;
+	}
+
 	public override OutliningNodeAction GetTokenOutliningAction(Token token, out string outliningKey) {
+		TokensAsked++;
 		outliningKey = "Brace";
-		if (token.Key == "OpenBraceToken")
+		string text = Document.GetTokenText(token);
+		if (text == "{")
 			return OutliningNodeAction.Start;
-		if (token.Key == "CloseBraceToken")
+		if (text == "}")
 			return OutliningNodeAction.End;
 		return OutliningNodeAction.NoChange;
 	}
@@ -20,12 +30,15 @@ public class OutliningTests {
 	[Fact]
 	public void SemanticParserRegionsNestAndEndWithTheirBracesOrTheDocument() {
 		SyntaxLanguage language = LanguageLoadingTests.LoadTestLanguage();
-		language.SemanticParser = new BraceSemanticParser();
-		language.LexicalStates["ScriptState"].LexicalStateTransitionLexicalState.Language.SemanticParser = new BraceSemanticParser();
+		BraceSemanticParser parser = new BraceSemanticParser();
+		language.SemanticParser = parser;
+		language.LexicalStates["ScriptState"].LexicalStateTransitionLexicalState.Language.SemanticParser = parser;
 		string code = "a { b { c } d }\ne { f <% { var } %> g";
-		Document document = LexerTests.Lex(language, code);
+		new CodeHighlighterEngine().GenerateHtmlInline("ch", code, language);
 
-		OutliningNode root = document.Outlining.RootNode;
+		// Asked about each token once, after BeginParse
+		Assert.Equal(parser.Document.Tokens.Count, parser.TokensAsked);
+		OutliningNode root = parser.Document.Outlining.RootNode;
 		Assert.True(root.IsRoot);
 		Assert.Equal(int.MaxValue, root.EndOffset);
 		List<string> nodes = new List<string>();

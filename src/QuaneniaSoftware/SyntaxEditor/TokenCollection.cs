@@ -7,6 +7,7 @@ namespace QuaneniaSoftware.SyntaxEditor {
 	public class TokenCollection : ILexicalParser, IEnumerable {
 		private Document  document;
 		private int       parsedVersion = -1;
+		private bool      lexOnly;
 		private ArrayList tokens        = new ArrayList();
 
 		internal TokenCollection(Document document) {
@@ -21,12 +22,14 @@ namespace QuaneniaSoftware.SyntaxEditor {
 		}
 
 		/// <summary>
-		/// Lexes the whole text when the text or the language has changed since it was last lexed.
+		/// Lexes the whole text when the text or the language has changed since it was last lexed. No semantic parser is
+		/// asked: the automatic outlining comes from the parse that follows <see cref="SemanticParser.BeginParse" />.
 		/// </summary>
 		public void Update() {
 			if (parsedVersion == document.Version)
 				return;
 			int offset = 0;
+			lexOnly = true;
 			new SyntaxRenderer().ProcessParse(document.Language, document.GetTextBuilder(), ref offset, document.Length, this, null, int.MaxValue);
 		}
 
@@ -45,8 +48,9 @@ namespace QuaneniaSoftware.SyntaxEditor {
 
 		void ILexicalParser.PostParse() {
 			parsedVersion = document.Version;
-			if (document.Outlining.Mode == OutliningMode.Automatic)
+			if ((!lexOnly) && (document.Outlining.Mode == OutliningMode.Automatic))
 				document.Outlining.UpdateAutomaticOutlining(this);
+			lexOnly = false;
 		}
 
 		/////////////////////////////////////////////////////////////////////////////////////////////////////////////////
