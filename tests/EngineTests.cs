@@ -62,11 +62,11 @@ public class EngineTests {
 		string html = engine.GenerateHtmlInline("ch", "a {\n  b {\n    c\n  }\n}\nd", language);
 
 		MatchCollection images = Regex.Matches(html, "<img src=\"/img/(\\w+)\\.gif\"");
-		Assert.Equal(new[] { "Start_Collapsible", "Start_NonCollapsible_Child", "ContinueChildLine", "CollapsibleChildLines", "CollapsibleParentLines", "None" },
+		Assert.Equal(new[] { "Start_Collapsible", "Start_Collapsible_Child", "ContinueChildLine", "CollapsibleChildLines", "CollapsibleParentLines", "None" },
 			new[] { images[0].Groups[1].Value, images[1].Groups[1].Value, images[2].Groups[1].Value, images[3].Groups[1].Value, images[4].Groups[1].Value, images[5].Groups[1].Value });
 		Assert.Equal(6, images.Count);
 		Assert.Contains("onclick=\"__QuaneniaCodeHighlighter_toggleOutlining('olNchS2E21', this, '/img/Start_Collapsible.gif', '/img/Start_NonCollapsible.gif');\"", html);
-		Assert.Contains("onclick=\"__QuaneniaCodeHighlighter_toggleOutlining('olNchS8E19', this, '/img/Start_NonCollapsible_Child.gif', '/img/Start_Collapsible_Child.gif');\"", html);
+		Assert.Contains("onclick=\"__QuaneniaCodeHighlighter_toggleOutlining('olNchS8E19', this, '/img/Start_Collapsible_Child.gif', '/img/Start_NonCollapsible_Child.gif');\"", html);
 		Assert.Contains("<span id=\"olNchS2E21\" style=\"display:none;\"><script>__QuaneniaCodeHighlighter_outliningInvisible(1);</script><span class=\"cHlOlSrc\"></span></span><span id=\"olNchS2E21e\">", html);
 		Assert.Equal(Regex.Matches(html, "<span").Count, Regex.Matches(html, "</span>").Count);
 		Assert.Matches("\\}</span></span><span[^>]*><br>", html);

@@ -15,9 +15,9 @@ namespace QuaneniaSoftware.CodeHighlighter
 			Start_Collapsible,
 			/// <summary>The first line of a collapsed region that is not inside another.</summary>
 			Start_NonCollapsible,
-			/// <summary>The first line of an expanded region inside another.</summary>
-			Start_NonCollapsible_Child,
 			/// <summary>The first line of a collapsed region inside another.</summary>
+			Start_NonCollapsible_Child,
+			/// <summary>The first line of an expanded region inside another.</summary>
 			Start_Collapsible_Child,
 			/// <summary>The last line of a region that is not inside another.</summary>
 			CollapsibleParentLines,
@@ -53,8 +53,8 @@ namespace QuaneniaSoftware.CodeHighlighter
 					break;
 				case OutliningState.Start_NonCollapsible_Child:
 				case OutliningState.Start_Collapsible_Child:
-					expandedState								= OutliningState.Start_NonCollapsible_Child;
-					collapsedState								= OutliningState.Start_Collapsible_Child;
+					expandedState								= OutliningState.Start_Collapsible_Child;
+					collapsedState								= OutliningState.Start_NonCollapsible_Child;
 					break;
 				default:
 					return String.Format("<img src=\"{0}\" align=\"absmiddle\">", getOutliningImageUrl(state));

@@ -72,9 +72,9 @@ namespace QuaneniaSoftware.CodeHighlighter
 						else
 						{
 							if (part.Expanded)
-								outliningNodeLines.Add(new OutliningNodeEntry(OutliningState.Start_NonCollapsible_Child, outliningNodeKey));
-							else
 								outliningNodeLines.Add(new OutliningNodeEntry(OutliningState.Start_Collapsible_Child, outliningNodeKey));
+							else
+								outliningNodeLines.Add(new OutliningNodeEntry(OutliningState.Start_NonCollapsible_Child, outliningNodeKey));
 						}
 						// After the first visible node in a branch, later starts are treated as
 						// child regions.
