@@ -94,5 +94,11 @@ public class LanguageLoadingTests {
 		Assert.True(target.HighlightingStyles["CommentStyle"].Italic);
 		Assert.Equal(Color.Empty, target.HighlightingStyles["CommentStyle"].BackColor);
 		Assert.False(target.IsUpdating);
+
+		// A style with no key fails the import and still ends the update
+		XmlDocument broken = new XmlDocument();
+		broken.LoadXml("<Styles><Style Name='NoKey' /></Styles>");
+		Assert.Throws<ApplicationException>(() => target.HighlightingStyles.ImportStyleSettings(broken.DocumentElement));
+		Assert.False(target.IsUpdating);
 	}
 }

@@ -115,52 +115,55 @@ namespace QuaneniaSoftware.SyntaxEditor {
 			if (ownerCore is SyntaxLanguage)
 				((SyntaxLanguage)ownerCore).IsUpdating = true;
 
-			foreach (XmlNode childNode in node.ChildNodes) {
-				if (childNode is XmlElement) {
-					XmlElement xmlKeyword = (XmlElement)childNode;
+			try {
+				foreach (XmlNode childNode in node.ChildNodes) {
+					if (childNode is XmlElement) {
+						XmlElement xmlKeyword = (XmlElement)childNode;
 					
-					// Make sure a key attribute exists
-					if (!xmlKeyword.HasAttribute(StringDecoder.DecodeString("ᒴᓎᓢ")))
-						throw new ApplicationException(StringDecoder.DecodeString("ᒽᓑᓎᒉᓑᓒᓐᓑᓕᓒᓐᓑᓝᓒᓗᓐᒉᓜᓝᓢᓕᓎᒉᓜᓎᓝᓝᓒᓗᓐᓜᒉᓍᓒᓍᒉᓗᓘᓝᒉᓌᓘᓗᓝᓊᓒᓗᒉᓊᒉᒐᒴᓎᓢᒐᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒗ"));
+						// Make sure a key attribute exists
+						if (!xmlKeyword.HasAttribute(StringDecoder.DecodeString("ᒴᓎᓢ")))
+							throw new ApplicationException(StringDecoder.DecodeString("ᒽᓑᓎᒉᓑᓒᓐᓑᓕᓒᓐᓑᓝᓒᓗᓐᒉᓜᓝᓢᓕᓎᒉᓜᓎᓝᓝᓒᓗᓐᓜᒉᓍᓒᓍᒉᓗᓘᓝᒉᓌᓘᓗᓝᓊᓒᓗᒉᓊᒉᒐᒴᓎᓢᒐᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒗ"));
 					
-					string key = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒴᓎᓢ"));
+						string key = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒴᓎᓢ"));
 					
-					// Only update styles whose key is already in the collection
-					if (this.Contains(key)) {
-						string currentName = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒷᓊᓖᓎ"));
-						string currentForeground = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒯᓘᓛᓎᒬᓘᓕᓘᓛ"));
-						// GetAttribute returns an empty string for a missing attribute, so each
-						// value falls back to a decoded default before the string constructor
-						// parses it.
-						if (string.IsNullOrEmpty(currentForeground))
-							currentForeground = StringDecoder.DecodeString("ᒫᓕᓊᓌᓔ");
+						// Only update styles whose key is already in the collection
+						if (this.Contains(key)) {
+							string currentName = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒷᓊᓖᓎ"));
+							string currentForeground = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒯᓘᓛᓎᒬᓘᓕᓘᓛ"));
+							// GetAttribute returns an empty string for a missing attribute, so each
+							// value falls back to a decoded default before the string constructor
+							// parses it.
+							if (string.IsNullOrEmpty(currentForeground))
+								currentForeground = StringDecoder.DecodeString("ᒫᓕᓊᓌᓔ");
 						
-						string currentBackground = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"));
-						if (string.IsNullOrEmpty(currentBackground))
-							currentBackground = StringDecoder.DecodeString("ᒭᓎᓏᓊᓞᓕᓝ");
+							string currentBackground = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"));
+							if (string.IsNullOrEmpty(currentBackground))
+								currentBackground = StringDecoder.DecodeString("ᒭᓎᓏᓊᓞᓕᓝ");
 						
-						string currentBold = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒫᓘᓕᓍ"));
-						if (string.IsNullOrEmpty(currentBold))
-							currentBold = StringDecoder.DecodeString("ᓏᓊᓕᓜᓎ");
+							string currentBold = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒫᓘᓕᓍ"));
+							if (string.IsNullOrEmpty(currentBold))
+								currentBold = StringDecoder.DecodeString("ᓏᓊᓕᓜᓎ");
 						
-						string currentItalic = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒲᓝᓊᓕᓒᓌ"));
-						if (string.IsNullOrEmpty(currentItalic))
-							currentItalic = StringDecoder.DecodeString("ᓏᓊᓕᓜᓎ");
+							string currentItalic = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒲᓝᓊᓕᓒᓌ"));
+							if (string.IsNullOrEmpty(currentItalic))
+								currentItalic = StringDecoder.DecodeString("ᓏᓊᓕᓜᓎ");
 
-						string currentUnderline = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒾᓗᓍᓎᓛᓕᓒᓗᓎ"));
-						if (string.IsNullOrEmpty(currentUnderline))
-							currentUnderline = StringDecoder.DecodeString("ᓏᓊᓕᓜᓎ");
+							string currentUnderline = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒾᓗᓍᓎᓛᓕᓒᓗᓎ"));
+							if (string.IsNullOrEmpty(currentUnderline))
+								currentUnderline = StringDecoder.DecodeString("ᓏᓊᓕᓜᓎ");
 						
-						// Because the key exists, Add copies these values into the current style
-						// instead of inserting a new one.
-						this.Add(new HighlightingStyle(key, currentName, currentForeground, currentBackground, currentBold, currentItalic, currentUnderline));
+							// Because the key exists, Add copies these values into the current style
+							// instead of inserting a new one.
+							this.Add(new HighlightingStyle(key, currentName, currentForeground, currentBackground, currentBold, currentItalic, currentUnderline));
+						}
 					}
 				}
 			}
-
-			// Reset the IsUpdating property
-			if (ownerCore is SyntaxLanguage)
-				((SyntaxLanguage)ownerCore).IsUpdating = false;
+			finally {
+				// Reset the IsUpdating property, also when a style fails to import
+				if (ownerCore is SyntaxLanguage)
+					((SyntaxLanguage)ownerCore).IsUpdating = false;
+			}
 		}
 
 		/////////////////////////////////////////////////////////////////////////////////////////////////////////////////
