@@ -171,15 +171,16 @@ internal class SyntaxLanguageXmlSerializer
 				switch (reader.NodeType) {
 					case XmlNodeType.CDATA:
 						// Both text forms are accepted. If several text nodes appear, only the
-						// last one is kept.
+						// last one is kept. ReadString leaves the reader on the node after the
+						// text, which the loop then checks without reading on.
 						exampleText = reader.ReadString();
-						break;
+						continue;
 					case XmlNodeType.Element:
 						this.ThrowInvalidParentException(language, reader, StringDecoder.DecodeString("ᒮᓡᓊᓖᓙᓕᓎᒽᓎᓡᓝ"));
 						break;
 					case XmlNodeType.Text:
 						exampleText = reader.ReadString();
-						break;
+						continue;
 				}
 				reader.Read();
 			}
@@ -319,8 +320,10 @@ internal class SyntaxLanguageXmlSerializer
 	/// </summary>
 	private void DeserializeExplicitPatterns(SyntaxLanguage language, XmlTextReader reader, LexicalPatternGroup group) {
 		string pattern = String.Empty;
-		// ReadString moves the reader forward. The IsEmptyElement check below then looks at
-		// whatever node the reader stopped on.
+		// ReadString moves the reader forward, to the end tag or to a child element, so the
+		// element's own depth and emptiness are taken first.
+		bool isEmptyElement = reader.IsEmptyElement;
+		int depth = reader.Depth;
 		string innerText = reader.ReadString();
 
 		// Split the inner text into patterns at whitespace
@@ -345,9 +348,7 @@ internal class SyntaxLanguageXmlSerializer
 		if (pattern.Length > 0)
 			group.Add(new LexicalPattern(pattern));
 
-		if (!reader.IsEmptyElement) {
-			int depth = reader.Depth;
-			reader.Read();
+		if (!isEmptyElement) {
 			while (!reader.EOF && reader.Depth > depth) {
 				if (reader.NodeType == XmlNodeType.Element)
 					this.ThrowInvalidParentException(language, reader, StringDecoder.DecodeString("ᒮᓡᓙᓕᓒᓌᓒᓝᒹᓊᓝᓝᓎᓛᓗᓜ"));

@@ -36,6 +36,9 @@ public class LanguageLoadingTests {
 		Assert.Same(defaultState.DefaultHighlightingStyle, Group(defaultState, "IdentifierToken").HighlightingStyle);
 		Assert.Same(stringState.DefaultHighlightingStyle, stringState.LexicalScopes[0].StartLexicalPatternGroup.HighlightingStyle);
 		Assert.True(language.HighlightingStyles["CommentStyle"].Italic);
+		// Pattern elements and the example text read up to their own end tags, whatever follows them
+		Assert.Equal(4, Group(defaultState, "KeywordToken").Count);
+		Assert.Equal("if (a) { }", language.ExampleText);
 		// Child states, brackets and trigger states
 		Assert.Equal(6, defaultState.ChildLexicalStates.Count);
 		Assert.Equal(0, defaultState.ChildLexicalStates.IndexOf(stringState));
