@@ -1003,11 +1003,11 @@ internal class SyntaxLanguageXmlSerializer
 		// Update the path in the language information
 		if (path != null) {
 			// The file name and folder are stored separately so error messages and child file
-			// names can rebuild paths. A directory separator is appended to the folder, so
-			// FolderPath plus FileName forms a full path.
+			// names can rebuild paths. A directory separator is appended to a folder that is not
+			// empty, so FolderPath plus FileName forms the path the file was loaded by.
 			language.GetDeserializationData().FileName = Path.GetFileName(path);
 			path = Path.GetDirectoryName(path);
-			if (!path.EndsWith(StringDecoder.DecodeString("ᓅ")))
+			if ((path.Length > 0) && (!path.EndsWith(StringDecoder.DecodeString("ᓅ"))))
 				path += StringDecoder.DecodeString("ᓅ");
 		}
 		// FolderPath stays null when no path is given. Child languages referenced by file name are
