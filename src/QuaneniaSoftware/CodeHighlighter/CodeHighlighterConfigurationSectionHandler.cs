@@ -36,15 +36,15 @@ namespace QuaneniaSoftware.CodeHighlighter
 			XmlNodeList list								= node.SelectNodes("languages/language");
 			SyntaxLanguageConfiguration languageConfig;
 			string key;
-			foreach (XmlNode node2 in list)
+			foreach (XmlNode languageNode in list)
 			{
 				languageConfig								= new SyntaxLanguageConfiguration();
 				// key and definitionPath are required; a missing attribute throws a
 				// NullReferenceException here.
-				key											= node2.Attributes["key"].InnerText;
-				languageConfig.DefinitionPath				= node2.Attributes["definitionPath"].InnerText;
-				if (node2.Attributes["semanticParserType"] != null)
-					languageConfig.SemanticParserType		= node2.Attributes["semanticParserType"].InnerText;
+				key											= languageNode.Attributes["key"].InnerText;
+				languageConfig.DefinitionPath				= languageNode.Attributes["definitionPath"].InnerText;
+				if (languageNode.Attributes["semanticParserType"] != null)
+					languageConfig.SemanticParserType		= languageNode.Attributes["semanticParserType"].InnerText;
 
 				// Resolve definition path
 				if (languageConfig.DefinitionPath.StartsWith("~"))

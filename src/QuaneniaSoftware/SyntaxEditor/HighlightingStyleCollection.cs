@@ -118,37 +118,37 @@ namespace QuaneniaSoftware.SyntaxEditor {
 			try {
 				foreach (XmlNode childNode in node.ChildNodes) {
 					if (childNode is XmlElement) {
-						XmlElement xmlKeyword = (XmlElement)childNode;
+						XmlElement xmlCurrentStyle = (XmlElement)childNode;
 					
 						// Make sure a key attribute exists
-						if (!xmlKeyword.HasAttribute(StringDecoder.DecodeString("ᒴᓎᓢ")))
+						if (!xmlCurrentStyle.HasAttribute(StringDecoder.DecodeString("ᒴᓎᓢ")))
 							throw new ApplicationException(StringDecoder.DecodeString("ᒽᓑᓎᒉᓑᓒᓐᓑᓕᓒᓐᓑᓝᓒᓗᓐᒉᓜᓝᓢᓕᓎᒉᓜᓎᓝᓝᓒᓗᓐᓜᒉᓍᓒᓍᒉᓗᓘᓝᒉᓌᓘᓗᓝᓊᓒᓗᒉᓊᒉᒐᒴᓎᓢᒐᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒗ"));
 					
-						string key = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒴᓎᓢ"));
+						string key = xmlCurrentStyle.GetAttribute(StringDecoder.DecodeString("ᒴᓎᓢ"));
 					
 						// Only update styles whose key is already in the collection
 						if (this.Contains(key)) {
-							string currentName = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒷᓊᓖᓎ"));
-							string currentForeground = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒯᓘᓛᓎᒬᓘᓕᓘᓛ"));
+							string currentName = xmlCurrentStyle.GetAttribute(StringDecoder.DecodeString("ᒷᓊᓖᓎ"));
+							string currentForeground = xmlCurrentStyle.GetAttribute(StringDecoder.DecodeString("ᒯᓘᓛᓎᒬᓘᓕᓘᓛ"));
 							// GetAttribute returns an empty string for a missing attribute, so each
 							// value falls back to a decoded default before the string constructor
 							// parses it.
 							if (string.IsNullOrEmpty(currentForeground))
 								currentForeground = StringDecoder.DecodeString("ᒫᓕᓊᓌᓔ");
 						
-							string currentBackground = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"));
+							string currentBackground = xmlCurrentStyle.GetAttribute(StringDecoder.DecodeString("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"));
 							if (string.IsNullOrEmpty(currentBackground))
 								currentBackground = StringDecoder.DecodeString("ᒭᓎᓏᓊᓞᓕᓝ");
 						
-							string currentBold = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒫᓘᓕᓍ"));
+							string currentBold = xmlCurrentStyle.GetAttribute(StringDecoder.DecodeString("ᒫᓘᓕᓍ"));
 							if (string.IsNullOrEmpty(currentBold))
 								currentBold = StringDecoder.DecodeString("ᓏᓊᓕᓜᓎ");
 						
-							string currentItalic = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒲᓝᓊᓕᓒᓌ"));
+							string currentItalic = xmlCurrentStyle.GetAttribute(StringDecoder.DecodeString("ᒲᓝᓊᓕᓒᓌ"));
 							if (string.IsNullOrEmpty(currentItalic))
 								currentItalic = StringDecoder.DecodeString("ᓏᓊᓕᓜᓎ");
 
-							string currentUnderline = xmlKeyword.GetAttribute(StringDecoder.DecodeString("ᒾᓗᓍᓎᓛᓕᓒᓗᓎ"));
+							string currentUnderline = xmlCurrentStyle.GetAttribute(StringDecoder.DecodeString("ᒾᓗᓍᓎᓛᓕᓒᓗᓎ"));
 							if (string.IsNullOrEmpty(currentUnderline))
 								currentUnderline = StringDecoder.DecodeString("ᓏᓊᓕᓜᓎ");
 						
