@@ -209,7 +209,7 @@ internal class SyntaxLanguageXmlSerializer
 	private LexicalPatternGroup DeserializeExplicitPatternGroup(SyntaxLanguage language, XmlTextReader reader) {
 		string tokenKey = this.GetRequiredAttribute(language, reader, StringDecoder.DecodeString("ᒮᓡᓙᓕᓒᓌᓒᓝᒹᓊᓝᓝᓎᓛᓗᒰᓛᓘᓞᓙ"), StringDecoder.DecodeString("ᒽᓘᓔᓎᓗᒴᓎᓢ"));
 		string lookAheadPattern = reader.GetAttribute(StringDecoder.DecodeString("ᒵᓘᓘᓔᒪᓑᓎᓊᓍ"));
-		LexicalPatternGroup group = new LexicalPatternGroup(LexicalPatternType.Explicit, tokenKey, (HighlightingStyle)null, (string)null, lookAheadPattern);
+		LexicalPatternGroup group = new LexicalPatternGroup(LexicalPatternType.Explicit, tokenKey, null, null, lookAheadPattern);
 		group.SetDeserializationData(new LexicalPatternGroupDeserializationData());
 		group.LookBehindPattern = reader.GetAttribute(StringDecoder.DecodeString("ᒵᓘᓘᓔᒫᓎᓑᓒᓗᓍ"));
 
@@ -554,7 +554,7 @@ internal class SyntaxLanguageXmlSerializer
 	private LexicalPatternGroup DeserializeRegexPatternGroup(SyntaxLanguage language, XmlTextReader reader) {
 		string tokenKey = this.GetRequiredAttribute(language, reader, StringDecoder.DecodeString("ᒻᓎᓐᓎᓡᒹᓊᓝᓝᓎᓛᓗᒰᓛᓘᓞᓙ"), StringDecoder.DecodeString("ᒽᓘᓔᓎᓗᒴᓎᓢ"));
 		string lookAheadPattern = reader.GetAttribute(StringDecoder.DecodeString("ᒵᓘᓘᓔᒪᓑᓎᓊᓍ"));
-		LexicalPatternGroup group = new LexicalPatternGroup(LexicalPatternType.Regex, tokenKey, (HighlightingStyle)null, (string)null, lookAheadPattern);
+		LexicalPatternGroup group = new LexicalPatternGroup(LexicalPatternType.Regex, tokenKey, null, null, lookAheadPattern);
 		group.SetDeserializationData(new LexicalPatternGroupDeserializationData());
 		group.LookBehindPattern = reader.GetAttribute(StringDecoder.DecodeString("ᒵᓘᓘᓔᒫᓎᓑᓒᓗᓍ"));
 

@@ -71,7 +71,7 @@ namespace QuaneniaSoftware.CodeHighlighter
 			if ((n != null) && (n.Attributes["enabled"] != null))
 				config.OutliningEnabled						= Convert.ToBoolean(n.Attributes["enabled"].InnerText);
 			if ((n != null) && (n.Attributes["imagesPath"] != null))
-				config.OutliningImagesPath					= Convert.ToString(n.Attributes["imagesPath"].InnerText);
+				config.OutliningImagesPath					= n.Attributes["imagesPath"].InnerText;
 
 			// optional
 			n												= node.SelectSingleNode("spacesInTabs");

@@ -51,25 +51,21 @@ namespace QuaneniaSoftware.SyntaxEditor {
 		/// <param name="italic">A text value indicating whether the style is italic.</param>
 		/// <param name="underline">A text value indicating whether the style is underlined.</param>
 		internal HighlightingStyle(string key, string name, string foreColor, string backColor, string bold, string italic, string underline) {
-			Color tempForeColor;
 			// The string overload calls ToLower on every argument, so none of them may be null.
 			// Import always supplies non-null values for the colour and flag arguments.
 			if (foreColor.ToLower() == StringDecoder.DecodeString("ᓍᓎᓏᓊᓞᓕᓝ"))
-				tempForeColor = Color.Empty;
+				this.foreColor = Color.Empty;
 			else
-				tempForeColor = UIColor.FromWebColor(foreColor).ToColor();
+				this.foreColor = UIColor.FromWebColor(foreColor).ToColor();
 			
-			Color tempBackColor;
 			if (backColor.ToLower() == StringDecoder.DecodeString("ᓍᓎᓏᓊᓞᓕᓝ"))
-				tempBackColor = Color.Empty;
+				this.backColor = Color.Empty;
 			else
-				tempBackColor = UIColor.FromWebColor(backColor).ToColor();
+				this.backColor = UIColor.FromWebColor(backColor).ToColor();
 			
 			this.key       = key;
 			this.name      = name;
 			
-			this.foreColor = tempForeColor;
-			this.backColor = tempBackColor;
 			// Each flag is true only when it matches the decoded text, ignoring case. Any other
 			// text, including an empty string, gives false.
 			this.bold      = (bold.ToLower() == StringDecoder.DecodeString("ᓝᓛᓞᓎ"));
