@@ -1,19 +1,20 @@
 using System;
+using QuaneniaSoftware.SyntaxEditor;
 
 /// <summary>
 /// Per-token data that a lexical parser reads when it builds tokens.
 /// </summary>
 internal interface ILexicalParseData {
-	QuaneniaSoftware.SyntaxEditor.LexicalParseFlags Flags { get; set; }
-	bool HasFlag(QuaneniaSoftware.SyntaxEditor.LexicalParseFlags flag);
-	QuaneniaSoftware.SyntaxEditor.HighlightingStyle HighlightingStyle { get; }
+	LexicalParseFlags Flags { get; set; }
+	bool HasFlag(LexicalParseFlags flag);
+	HighlightingStyle HighlightingStyle { get; }
 	bool IsContentDivider { get; }
 	bool IsWhitespace { get; }
-	QuaneniaSoftware.SyntaxEditor.LexicalPattern LexicalPattern { get; }
-	QuaneniaSoftware.SyntaxEditor.LexicalPatternGroup LexicalPatternGroup { get; }
-	QuaneniaSoftware.SyntaxEditor.LexicalState LexicalState { get; }
-	QuaneniaSoftware.SyntaxEditor.SyntaxLanguage Language { get; }
-	QuaneniaSoftware.SyntaxEditor.Token ParentToken { get; }
+	LexicalPattern LexicalPattern { get; }
+	LexicalPatternGroup LexicalPatternGroup { get; }
+	LexicalState LexicalState { get; }
+	SyntaxLanguage Language { get; }
+	Token ParentToken { get; }
 	
 	int TokenID { get; }
 	string TokenKey { get; }
@@ -27,23 +28,23 @@ internal interface ILexicalParseData {
 internal interface ILexicalParser {
 	void PostParse();
 	void PreParse(int startOffset);
-	bool SetLexicalParseData(int offset, int length, ILexicalParseData parseData, out QuaneniaSoftware.SyntaxEditor.Token token);
+	bool SetLexicalParseData(int offset, int length, ILexicalParseData parseData, out Token token);
 }
 
 /// <summary>
-/// The data of one token that <see cref="QuaneniaSoftware.SyntaxEditor.SyntaxRenderer" /> hands to a lexical parser:
+/// The data of one token that <see cref="SyntaxRenderer" /> hands to a lexical parser:
 /// that of the pattern group that matched, or, where none did, the lexical state's default token.
 /// </summary>
 internal class TokenInfo : ILexicalParseData {
-	private QuaneniaSoftware.SyntaxEditor.LexicalParseFlags   flags;
-	private QuaneniaSoftware.SyntaxEditor.SyntaxLanguage      language;
-	private QuaneniaSoftware.SyntaxEditor.LexicalPattern      lexicalPattern;
-	private QuaneniaSoftware.SyntaxEditor.LexicalPatternGroup lexicalPatternGroup;
-	private QuaneniaSoftware.SyntaxEditor.LexicalState        lexicalState;
-	private QuaneniaSoftware.SyntaxEditor.Token               parentToken;
+	private LexicalParseFlags   flags;
+	private SyntaxLanguage      language;
+	private LexicalPattern      lexicalPattern;
+	private LexicalPatternGroup lexicalPatternGroup;
+	private LexicalState        lexicalState;
+	private Token               parentToken;
 
-	internal TokenInfo(QuaneniaSoftware.SyntaxEditor.LexicalPatternGroup lexicalPatternGroup, QuaneniaSoftware.SyntaxEditor.LexicalPattern lexicalPattern, QuaneniaSoftware.SyntaxEditor.LexicalState lexicalState,
-		QuaneniaSoftware.SyntaxEditor.SyntaxLanguage language, QuaneniaSoftware.SyntaxEditor.Token parentToken, QuaneniaSoftware.SyntaxEditor.LexicalParseFlags flags) {
+	internal TokenInfo(LexicalPatternGroup lexicalPatternGroup, LexicalPattern lexicalPattern, LexicalState lexicalState,
+		SyntaxLanguage language, Token parentToken, LexicalParseFlags flags) {
 		this.lexicalPatternGroup = lexicalPatternGroup;
 		this.lexicalPattern      = lexicalPattern;
 		this.lexicalState        = lexicalState;
@@ -52,16 +53,16 @@ internal class TokenInfo : ILexicalParseData {
 		this.flags               = flags;
 	}
 
-	public QuaneniaSoftware.SyntaxEditor.LexicalParseFlags Flags {
+	public LexicalParseFlags Flags {
 		get { return flags; }
 		set { flags = value; }
 	}
 
-	public bool HasFlag(QuaneniaSoftware.SyntaxEditor.LexicalParseFlags flag) {
+	public bool HasFlag(LexicalParseFlags flag) {
 		return ((flags & flag) == flag);
 	}
 
-	public QuaneniaSoftware.SyntaxEditor.HighlightingStyle HighlightingStyle {
+	public HighlightingStyle HighlightingStyle {
 		get { return (lexicalPatternGroup != null ? lexicalPatternGroup.HighlightingStyle : lexicalState.DefaultHighlightingStyle); }
 	}
 
@@ -73,23 +74,23 @@ internal class TokenInfo : ILexicalParseData {
 		get { return ((lexicalPatternGroup != null) && lexicalPatternGroup.IsWhitespace); }
 	}
 
-	public QuaneniaSoftware.SyntaxEditor.LexicalPattern LexicalPattern {
+	public LexicalPattern LexicalPattern {
 		get { return lexicalPattern; }
 	}
 
-	public QuaneniaSoftware.SyntaxEditor.LexicalPatternGroup LexicalPatternGroup {
+	public LexicalPatternGroup LexicalPatternGroup {
 		get { return lexicalPatternGroup; }
 	}
 
-	public QuaneniaSoftware.SyntaxEditor.LexicalState LexicalState {
+	public LexicalState LexicalState {
 		get { return lexicalState; }
 	}
 
-	public QuaneniaSoftware.SyntaxEditor.SyntaxLanguage Language {
+	public SyntaxLanguage Language {
 		get { return language; }
 	}
 
-	public QuaneniaSoftware.SyntaxEditor.Token ParentToken {
+	public Token ParentToken {
 		get { return parentToken; }
 	}
 
